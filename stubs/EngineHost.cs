@@ -139,7 +139,7 @@ namespace UnityEngine
 		internal static void Refresh(Component c)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b == null || building || b.gameObject.prefab) return;
+			if (b is null || building || b.gameObject.prefab) return;
 			bool active = !b.destroyed && b.gameObject.activeInHierarchy;
 			if (active && !b.awoken)
 			{

@@ -39,7 +39,7 @@ namespace UnityEngine
 		{
 			if (!obj) return;
 			GameObject go = obj as GameObject;
-			if (go == null)
+			if (go is null)
 			{
 				Component c = (Component)obj;
 				c.destroyed = true;
@@ -226,9 +226,9 @@ namespace UnityEngine
 			get { return parentTransform; }
 			set
 			{
-				if (parentTransform != null) parentTransform.children.Remove(this);
+				if (parentTransform is object) parentTransform.children.Remove(this);
 				parentTransform = value;
-				if (value != null) value.children.Add(this);
+				if (value is object) value.children.Add(this);
 			}
 		}
 	}

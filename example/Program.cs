@@ -57,7 +57,7 @@ static object Argument(Type type, string argument)
 {
 	if (type == typeof(GameObject)) return argument == null ? null : EngineHost.Find(argument) ?? throw new ArgumentException("no object named " + argument);
 	if (argument == null) throw new ArgumentException("needs an argument of type " + type.Name);
-	return Convert.ChangeType(argument, type, CultureInfo.InvariantCulture);
+	return type.IsEnum ? Enum.Parse(type, argument) : Convert.ChangeType(argument, type, CultureInfo.InvariantCulture);
 }
 
 static void Show()

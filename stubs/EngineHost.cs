@@ -48,7 +48,7 @@ namespace UnityEngine
 			frame = 0;
 			PlayerPrefs.DeleteAll();
 			Time.timeScale = 1;
-			Time.time = Time.deltaTime = 0;
+			Time.deltaTime = 0;
 			AudioListener.volume = 1;
 			AudioListener.pause = false;
 			Application.targetFrameRate = -1;
@@ -77,7 +77,6 @@ namespace UnityEngine
 			frame++;
 			Time.deltaTime = 0.02f * Time.timeScale;
 			clock += Time.deltaTime;
-			Time.time = (float)clock;
 			List<MonoBehaviour> running = objects.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.live).ToList();
 			foreach (MonoBehaviour b in running.Where(b => !b.started))
 			{

@@ -128,8 +128,8 @@ public class MainMenuTests : GameTest
 		Assert.False(On("selectButton"));
 		Assert.Equal("5000", Label("priceText"));
 		Wait(1);
-		Vector3 offset = Obj("showroomCamera").transform.position - Menu.spawnTransform.position;
-		Assert.Equal(10, offset.magnitude, 3);
+		Vector3 camera = Obj("showroomCamera").transform.position, spawn = Menu.spawnTransform.position;
+		Assert.Equal(10, new Vector3(camera.x - spawn.x, camera.y - spawn.y, camera.z - spawn.z).magnitude, 3);
 	}
 
 	[Fact]

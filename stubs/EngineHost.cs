@@ -68,7 +68,7 @@ namespace UnityEngine
 			building = true;
 			scenes[index].Value();
 			building = false;
-			foreach (GameObject go in objects.Where(g => g.scene == index).ToList()) RefreshTree(go);
+			foreach (GameObject go in objects.Where(g => g.scene == index && g.transform.parent == null).ToList()) RefreshTree(go);
 		}
 
 		/// <summary>One frame of 0.02 s scaled by Time.timeScale: Start, Update, coroutines, LateUpdate.</summary>

@@ -40,7 +40,6 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToList()) Object.Destroy(go);
-			objects.Clear();
 			coroutines.Clear();
 			scenes.Clear();
 			sceneIndex = -2;

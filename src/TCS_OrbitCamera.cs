@@ -17,7 +17,7 @@ public class TCS_OrbitCamera : MonoBehaviour {
 	{
 		var angles = transform.eulerAngles;
 		x = angles.y;
-		y = angles.x;
+		y = angles.x > 180F ? angles.x - 360F : angles.x;
 
 		if (GetComponent<Rigidbody>())
 		{

@@ -115,6 +115,7 @@ public class MainMenuTests : GameTest
 	{
 		Wait(0.02f);
 		GiftManager.Instance.GetNumCall("0");
+		Obj("showroomCamera").transform.eulerAngles = new Vector3(-5, 0, 0);
 		Menu.ShowroomMenu();
 		Assert.True(On("showroom"));
 		Assert.Equal("Car0(Clone)", ShownCar);
@@ -130,6 +131,7 @@ public class MainMenuTests : GameTest
 		Wait(1);
 		Vector3 camera = Obj("showroomCamera").transform.position, spawn = Menu.spawnTransform.position;
 		Assert.Equal(10, new Vector3(camera.x - spawn.x, camera.y - spawn.y, camera.z - spawn.z).magnitude, 3);
+		Assert.True(camera.y < spawn.y, "a camera pitched slightly up stays below the car");
 	}
 
 	[Fact]

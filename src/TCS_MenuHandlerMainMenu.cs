@@ -265,7 +265,9 @@ public class TCS_MenuHandlerMainMenu : MonoBehaviour {
 		}
 		else
 		{
+			showroom.SetActive(false);
 			showroomMenuOn = false;
+			showroomCamera.SetActive(false);
 		}
 	}
 

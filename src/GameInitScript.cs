@@ -42,7 +42,7 @@ public class GameInitScript : MonoBehaviour {
 		}
 		if (TCS_GameplayHandler.Instance != null && TCS_GameplayHandler.Instance.isStartGame) {
 						f_LastTime -= Time.deltaTime;
-						LastTime.text = Mathf.FloorToInt (f_LastTime) / 60 + ":" + Mathf.FloorToInt (f_LastTime) % 60;
+						LastTime.text = Mathf.FloorToInt (f_LastTime) / 60 + ":" + (Mathf.FloorToInt (f_LastTime) % 60).ToString ("00");
 			if(f_LastTime < 60.0f){
 					TimeCount ++ ;
 					if(TimeCount > 10){

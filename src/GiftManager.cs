@@ -118,7 +118,7 @@ public class GiftManager : MonoBehaviour {
 						PlayerPrefs.SetInt ("PaySuccess12", 1);
 				if (TCS_GameplayHandler.Instance != null&&TCS_GameplayHandler.Instance.isStartGame) {
 						GameInitScript.Instance.f_LastTime += 300.0f;
-						GameInitScript.Instance.LastTime.text = Mathf.FloorToInt (GameInitScript.Instance.f_LastTime) / 60 + ":" + Mathf.FloorToInt (GameInitScript.Instance.f_LastTime) % 60;
+						GameInitScript.Instance.LastTime.text = Mathf.FloorToInt (GameInitScript.Instance.f_LastTime) / 60 + ":" + (Mathf.FloorToInt (GameInitScript.Instance.f_LastTime) % 60).ToString ("00");
 						
 				}
 				break;

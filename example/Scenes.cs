@@ -40,7 +40,7 @@ public static class Scenes
 		new GameObject("GiftManager").AddComponent<GiftManager>();
 		TCS_MenuHandlerMainMenu menu = Fill(new GameObject("MenuHandlerMainMenu").AddComponent<TCS_MenuHandlerMainMenu>());
 		Fill(new GameObject("MenuInit").AddComponent<MenuInitScript>());
-		Fill(new GameObject("ExitPrompt").AddComponent<yeyeye>());
+		Fill(new GameObject("ExitPrompt").AddComponent<ExitPrompt>());
 		menu.spawnTransform.position = new Vector3(0, 0, 5);
 		menu.showroomCamera.AddComponent<TCS_OrbitCamera>().target = menu.spawnTransform;
 		menu.arena2Button.GetComponent<Button>().enabled = false;

@@ -296,7 +296,7 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
-	public void M14_yeyeye_shows_Exit_4_seconds_after_it_starts()
+	public void M14_ExitPrompt_shows_Exit_4_seconds_after_it_starts()
 	{
 		Wait(3.9f);
 		Assert.False(On("Exit"));

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 
-public class yeyeye : MonoBehaviour {
+public class ExitPrompt : MonoBehaviour {
 	public GameObject Exit;
 	public GameObject Close;
 	public GameObject All;

@@ -129,7 +129,7 @@ public class TCS_MenuHandlerMainMenu : MonoBehaviour {
 		// it, and list positions match the vehicles array.
 		for (int i = 0; i < TCS_PlayerVehicles.Instance.vehicles.Length; i++)
 		{
-			GameObject vehicle =  (GameObject)Instantiate(TCS_PlayerVehicles.Instance.vehicles[i].vehicle.gameObject, spawnTransform.position, spawnTransform.rotation);
+			GameObject vehicle = Instantiate(TCS_PlayerVehicles.Instance.vehicles[i].vehicle.gameObject, spawnTransform.position, spawnTransform.rotation);
 			vehicle.SendMessage("DisableController",SendMessageOptions.DontRequireReceiver);
 			vehicle.SetActive(false);
 			spawnedPlayerVehicles.Add(vehicle);

@@ -276,9 +276,9 @@ public class TCS_MenuHandlerMainMenu : MonoBehaviour {
 		PlayerPrefs.SetInt("SelectedVehicleIndex", vehicleIndex);
 	}
 	//选择场景
-	public void SelectScene(string selectedLevelIndex)
+	public void SelectScene(string selectedSceneName)
 	{
-		PlayerPrefs.SetString("SceneIndex", selectedLevelIndex);
+		PlayerPrefs.SetString("SceneIndex", selectedSceneName);
 		using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
 			using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
